@@ -177,13 +177,12 @@ public class GamePlay : MonoBehaviour
 		timeLeftAler.transform.position = timeLeftAlerHide.transform.position;
 		timeLeftAler.transform.rotation = timeLeftAlerHide.transform.rotation;
 		timeLeftAler.transform.localScale = timeLeftAlerHide.transform.localScale;
+		timeLeft = AllLevels.transform.Find (lvlNo).gameObject.GetComponent<LevelSetting> ().LevelCompleteTime;
+		// Read before the clock is written, so the countdown shows this level's time.
+		timeForLevelComplete = timeLeft;
 		string minutes = Mathf.Floor (timeLeft / 60).ToString ("00");
 		string seconds = (Mathf.Floor (timeLeft % 60)).ToString ("00") + " ";
 		timerText.text = minutes + ":" + seconds;
-
-		timeLeft = AllLevels.transform.Find (lvlNo).gameObject.GetComponent<LevelSetting> ().LevelCompleteTime;
-		// timeLeft must be set before GameTimer next runs; the clock counts down from it.
-		timeForLevelComplete = timeLeft;
 		
 		int count = AllLevels.transform.childCount;
 		// Hides every level so that only the chosen one is active.
@@ -199,6 +198,7 @@ public class GamePlay : MonoBehaviour
 		vehicle.transform.position = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Start Point").gameObject.transform.position;
 		vehicle.transform.rotation = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Start Point").gameObject.transform.rotation;
 		vehicle.transform.localScale = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Start Point").gameObject.transform.localScale;
+		StartCoroutine ("ActiveBusBrake");
 		// The camera target is set after 2 seconds of scaled time, so a pause delays it.
 		StartCoroutine ("SettingPlayerRefranceInRCC_Camera", vehicle);
 		parkingPrefabs.transform.position = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Parking Point").position;

@@ -82,13 +82,17 @@ public class GameTests
 		GameObject bus = GameObject.FindWithTag ("Bus");
 		Assert.Equal ("Level 01", Text ("Level"));
 		Assert.Equal ("4", Text ("CounterText"));
+		Assert.Equal ("01:00 ", Text ("Timer"));
 		Assert.Equal (10, bus.transform.position.z);
 		Assert.Equal (20, Scene.Game.parkingPrefabs.transform.position.x);
 		Tap ("wait 2.5");
 		Assert.Equal ("1", Text ("CounterText"));
+		Assert.Equal ("01:00 ", Text ("Timer"));
+		Assert.Equal (1, bus.GetComponent<RCC_CarControllerV3> ().handbrakeInput);
 		Assert.Same (bus.transform, GameObject.Find ("RCCCamera").GetComponent<RCC_Camera> ().playerCar);
 		Tap ("wait 2");
 		Assert.False (Shown ("Counter"));
+		Assert.Equal (0, bus.GetComponent<RCC_CarControllerV3> ().handbrakeInput);
 		Assert.Equal ("00:59 ", Text ("Timer"));
 	}
 
