@@ -122,11 +122,6 @@ namespace UnityEngine
 			return gameObject.GetComponent<T> ();
 		}
 
-		public T GetComponentInChildren<T> ()
-		{
-			return gameObject.GetComponentInChildren<T> ();
-		}
-
 		internal Component CopyTo (GameObject owner)
 		{
 			Component copy = (Component) MemberwiseClone ();
