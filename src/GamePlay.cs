@@ -455,6 +455,7 @@ public class GamePlay : MonoBehaviour
 			z = 0;
 		}
 
+		DestroyOldBusObject ();
 		StartPlay ();
 	}
 
@@ -478,9 +479,6 @@ public class GamePlay : MonoBehaviour
 	public void GameComplete ()
 	{
 		j++;
-		// Stars come from the stored progress and high scores before this run's result is saved
-		// below.
-		SetLevelStar();
 		levelStarted = false;
 		parkingScript.VehicleParked = false;
 		parkingCounter.SetActive (false);
@@ -492,6 +490,8 @@ public class GamePlay : MonoBehaviour
 		{
 			ScoreManager.instance.SetLevelHighScore (LevelNo, score);
 		}
+		// Stars come from the stored progress and high scores once this run's result is saved.
+		SetLevelStar();
 		
 		levelScore.GetComponent<Text> ().text = Convert.ToString (score);
 		levelHighScore.GetComponent<Text> ().text = Convert.ToString (ScoreManager.instance.GetLevelHighScore (LevelNo));
@@ -548,10 +548,10 @@ public class GamePlay : MonoBehaviour
 	//Peform appropriate action if latest screen is over or quit
 	public void BackButton ()
 	{
-		// Needs at least two entries on the stack; Peek on an empty Stack throws
-		// InvalidOperationException.
+		// Pops the current screen and the one before it, which ScreenToLoad pushes again. Needs at
+		// least two entries on the stack; Pop on an empty Stack throws InvalidOperationException.
 		GameScreenStack.Pop ();
-		ScreenToLoad (GameScreenStack.Peek ().ToString ());
+		ScreenToLoad (GameScreenStack.Pop ().ToString ());
 	}
 
 	/// <summary>
@@ -678,6 +678,9 @@ public class GamePlay : MonoBehaviour
 
 	void SetLevelStar()
 	{
+		starone.gameObject.SetActive (false);
+		startwo.gameObject.SetActive (false);
+		starthree.gameObject.SetActive (false);
 		// Example: LevelCompleteTime 60 gives limits 2000 and 4000. A score up to 2000 earns 1
 		// star, up to 4000 earns 2, above that 3.
 		for (int i = 0; i < PlayerPrefs.GetInt (StaticKey.LevelCompleteByUser,0); i++)
@@ -687,26 +690,26 @@ public class GamePlay : MonoBehaviour
 			var starNum2 = Convert.ToInt32(AllLevels.transform.GetChild (i).gameObject.GetComponent<LevelSetting>().LevelCompleteTime / 3) *200;
 			
 			var Score =PlayerPrefs.GetInt(StaticKey.LevelHighScoer+(i+1).ToString("00"),0);
+			// The result panel shows the stars of the level being played.
+			bool current = (i + 1).ToString ("00") == LevelNo;
 			
 			if (Score >= 0 && Score <= starNum1)
 			{
 				star.transform.GetChild (0).gameObject.SetActive (true);
-				// The result panel stars are only ever switched on here; Start is the only place
-				// that clears them.
-				starone.gameObject.SetActive (true);
+				starone.gameObject.SetActive (starone.activeSelf || current);
 			}
 			if (Score > starNum1 && Score <= starNum2)
 			{
 				star.transform.GetChild (1).gameObject.SetActive (true);
-				starone.gameObject.SetActive (true);
-				startwo.gameObject.SetActive (true);
+				starone.gameObject.SetActive (starone.activeSelf || current);
+				startwo.gameObject.SetActive (startwo.activeSelf || current);
 			}
 			if (Score > starNum2)
 			{
 				star.transform.GetChild (2).gameObject.SetActive (true);
-				starone.gameObject.SetActive (true);
-				startwo.gameObject.SetActive (true);
-				starthree.gameObject.SetActive (true);
+				starone.gameObject.SetActive (starone.activeSelf || current);
+				startwo.gameObject.SetActive (startwo.activeSelf || current);
+				starthree.gameObject.SetActive (starthree.activeSelf || current);
 			}
 		}
 	}

@@ -34,9 +34,10 @@ public class LanguageChange : MonoBehaviour
 	}
     void OnEnable()
     {
-        // Takes the manager's current language each time the panel opens, so the toggle starts
-        // from the real setting.
+        // Takes the manager's current language each time the panel opens, so the toggle and the
+        // icon start from the real setting.
         _temLanguageType = LanguageManager.Instance.CurLanguageType; 
+        ShowCurLanguageSetting();
         
     }
     /// <summary>

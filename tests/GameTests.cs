@@ -108,8 +108,13 @@ public class GameTests
 		Assert.Equal (Text ("Score"), Text ("HighScore"));
 		Assert.Equal ((score / 10).ToString (), Text ("Bonus"));
 		Assert.Equal (score / 10, CurrencyManager.instance.GetUserCurrency ());
+		Assert.True (Shown ("Star3"));
 		Scene.Load ();
 		Assert.True (LevelButton ("02").GetComponent<Button> ().interactable);
+		Tap ("PlayGame", "level 02", "wait 50", "park", "wait 5");
+		Assert.Equal ("4400", Text ("Score"));
+		Assert.True (Shown ("Star2"));
+		Assert.False (Shown ("Star3"));
 	}
 
 	[Fact]
@@ -145,7 +150,10 @@ public class GameTests
 		Assert.Equal ("Level 02", Text ("Level"));
 		Tap ("wait 5", "park", "wait 5", "GameRestart");
 		Assert.Equal ("Level 02", Text ("Level"));
-		Assert.Equal (20, GameObject.FindWithTag ("Bus").transform.position.z);
+		GameObject bus = GameObject.FindWithTag ("Bus");
+		Assert.Equal (20, bus.transform.position.z);
+		Tap ("GamePause", "GameRestart");
+		Assert.NotSame (bus, GameObject.FindWithTag ("Bus"));
 	}
 
 	[Fact]
@@ -158,6 +166,10 @@ public class GameTests
 		Tap ("ExitGame");
 		Assert.Equal (StaticScreenName.GameExitScreen, Screen ());
 		Tap ("No");
+		Assert.Equal (StaticScreenName.GameMenuScreen, Screen ());
+		Tap ("GameShopScreen", "PlayGame", "BackButton");
+		Assert.Equal (StaticScreenName.GameShopScreen, Screen ());
+		Tap ("BackButton");
 		Assert.Equal (StaticScreenName.GameMenuScreen, Screen ());
 	}
 
