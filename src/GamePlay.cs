@@ -94,11 +94,11 @@ public class GamePlay : MonoBehaviour
 	public GameObject startwo;
 	public GameObject starthree;
 	/// <summary>
-	/// j counts completed levels and z counts game overs since the last interstitial of that kind;
-	/// each is reset once it passes 1.
+	/// Completed levels and game overs since the last interstitial of that kind; each is reset once
+	/// it passes 1.
 	/// </summary>
-	int j = 0;
-	int z = 0;
+	int levelsCompletedSinceAd = 0;
+	int gameOversSinceAd = 0;
 	// Use this for initialization
 	void Start ()
 	{
@@ -449,10 +449,10 @@ public class GamePlay : MonoBehaviour
 	public void GameRestart ()
 	{
 		// An interstitial shows on restart only after at least two game overs since the last one.
-		if (z > 1)
+		if (gameOversSinceAd > 1)
 		{
 			YunBuAdManager.Instance.ShowInterstitial ("home");
-			z = 0;
+			gameOversSinceAd = 0;
 		}
 
 		DestroyOldBusObject ();
@@ -466,7 +466,7 @@ public class GamePlay : MonoBehaviour
 
 	public void GameOver ()
 	{
-		z++;
+		gameOversSinceAd++;
 		levelStarted = false;
 		ScreenToLoad (StaticScreenName.GameOverScreen);
 		
@@ -478,7 +478,7 @@ public class GamePlay : MonoBehaviour
 
 	public void GameComplete ()
 	{
-		j++;
+		levelsCompletedSinceAd++;
 		levelStarted = false;
 		parkingScript.VehicleParked = false;
 		parkingCounter.SetActive (false);
@@ -518,10 +518,10 @@ public class GamePlay : MonoBehaviour
 			LevelNo = intLevelNo.ToString ("00");
 		}
 
-		if (j > 1)
+		if (levelsCompletedSinceAd > 1)
 		{
 			YunBuAdManager.Instance.ShowInterstitial ("level");
-			j = 0;
+			levelsCompletedSinceAd = 0;
 		}
 
 		
