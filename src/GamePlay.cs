@@ -32,7 +32,7 @@ public class GamePlay : MonoBehaviour
 	public GameObject rccCamera;
 	public GameObject scrollbar;
 	public GameObject GO_Counter;
-	bool Counter;
+	bool countdownRunning;
 	float count;
 	public Text timerText;
 	
@@ -83,7 +83,7 @@ public class GamePlay : MonoBehaviour
 
 	public GameObject OBjBus;
 	public GameObject Play;
-		Quaternion pos;
+		Quaternion shopBusRotation;
 
   public   GameObject GuidePlane;
   public   Animator GuideAni;
@@ -110,7 +110,7 @@ public class GamePlay : MonoBehaviour
 		SelectVehicleBody();
 		
 		GetUserSettingFromPlayerPrefabs();
-		pos = OBjBus.transform.rotation;
+		shopBusRotation = OBjBus.transform.rotation;
 		starone.gameObject.SetActive (false);
 		startwo.gameObject.SetActive (false);
 		starthree.gameObject.SetActive (false);
@@ -167,10 +167,10 @@ public class GamePlay : MonoBehaviour
 		levelStarted = true;
 
 		GO_Counter.SetActive (true);
-		Counter = true;
+		countdownRunning = true;
 		// Starting at 4 shows "4" for one frame, then "3", "2", "1" for about a second each, then
 		// the go text until count drops below 0.
-		this.count = 4;
+		count = 4;
 		// The bus has to stay parked for 4 seconds to finish the level.
 		parkingTime = 4;
 		levelNoText.text = LanguageManager.Instance.GetValueToFormat (1000028, lvlNo);
@@ -184,9 +184,9 @@ public class GamePlay : MonoBehaviour
 		string seconds = (Mathf.Floor (timeLeft % 60)).ToString ("00") + " ";
 		timerText.text = minutes + ":" + seconds;
 		
-		int count = AllLevels.transform.childCount;
+		int levelCount = AllLevels.transform.childCount;
 		// Hides every level so that only the chosen one is active.
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < levelCount; i++)
 		{
 			AllLevels.transform.GetChild (i).gameObject.SetActive (false);
 		}
@@ -217,7 +217,7 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	void GameTimer ()
 	{
-		if (Counter)
+		if (countdownRunning)
 		{
 			if (count > 1)
             {
@@ -233,7 +233,7 @@ public class GamePlay : MonoBehaviour
 				if (count < 0)
 				{
 					GO_Counter.SetActive (false);
-					Counter = false;
+					countdownRunning = false;
 					if (PlayerPrefs.GetInt ("Guide") == 0)
 					{
 						GuideAni.updateMode = AnimatorUpdateMode.UnscaledTime;
@@ -510,8 +510,8 @@ public class GamePlay : MonoBehaviour
 	{
 		// LevelNo advances only when a next level exists; otherwise StartPlay replays the same
 		// level. Example: "07" becomes "08".
-		bool levelAvailanleOrNot = CheckLevelExitOrNot (LevelNo);
-		if (levelAvailanleOrNot)
+		bool nextLevelExistOrNot = CheckNextLevelExistOrNot (LevelNo);
+		if (nextLevelExistOrNot)
 		{
 			int intLevelNo = Convert.ToInt32 (LevelNo);
 			intLevelNo++;
@@ -592,9 +592,9 @@ public class GamePlay : MonoBehaviour
 
 	public void LevelCompleteByUser ()
 	{
-		bool levelExistOrNot = CheckLevelExitOrNot (LevelNo);
+		bool nextLevelExistOrNot = CheckNextLevelExistOrNot (LevelNo);
 		
-		if (levelExistOrNot)
+		if (nextLevelExistOrNot)
 		{
 			// Progress only moves forward: it stores the highest level number completed, and only
 			// when a following level exists.
@@ -614,7 +614,7 @@ public class GamePlay : MonoBehaviour
 	/// returns null when none exists, so .gameObject throws and that means false. Example: "09"
 	/// looks for "10".
 	/// </summary>
-	bool CheckLevelExitOrNot (string lvlNo)
+	bool CheckNextLevelExistOrNot (string lvlNo)
 	{
 		int intLevelNo = Convert.ToInt32 (LevelNo);
 		intLevelNo++;
