@@ -193,7 +193,7 @@ public class GamePlay : MonoBehaviour
 
 		AllLevels.transform.Find (lvlNo).gameObject.SetActive (true);
 
-		vehicle = Instantiate (vehicleRefrance, transform.position, transform.rotation) as GameObject;
+		vehicle = Instantiate (vehicleRefrance, transform.position, transform.rotation);
 		vehicle.name = "Bus"; 
 		vehicle.transform.position = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Start Point").gameObject.transform.position;
 		vehicle.transform.rotation = AllLevels.transform.Find (lvlNo).gameObject.transform.Find ("Vehicle Start Point").gameObject.transform.rotation;
@@ -641,7 +641,7 @@ public class GamePlay : MonoBehaviour
 	{
 		for (int i = 0; i < UILevelNo; i++)
 		{
-			GameObject btn = Instantiate (Button) as GameObject;
+			GameObject btn = Instantiate (Button);
 			btn.transform.SetParent (LevelScreenContent.transform, false);
 			btn.GetComponent<Button> ().onClick.AddListener (() => StartPlay ());
 		}
